@@ -1,0 +1,387 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace UI
+{
+    //GUI CODE
+    internal class UIForms
+    {
+        #region Parameter Change
+
+        /// <summary>
+        /// Shows a modal list of the dictionary's keys and returns true only when the user confirms
+        /// with Continue or Enter. The dictionary values are not used here.
+        /// </summary>
+        public static bool ParameterSelection(Dictionary<string, ArrayList> parameterDict, out string selectedParameter)
+        {
+            // The shared flag starts as cancelled so that closing the window with the title-bar
+            // button, or any way other than the button below, makes this method return false; only
+            // Start_Click clears it. Because it is static, these dialogs must run one at a time.
+            Globals.isCancelled = true;
+            Form SeleFam_Type = new Form();
+
+            #region Form setup
+
+            Label SeleFam_TypeLabel = new Label();
+
+
+            ComboBox SeleFam_TypeCombo = new ComboBox();
+
+            Button SeleFam_TypeButton = new Button();
+
+            SeleFam_TypeLabel.AutoSize = true;
+            SeleFam_TypeLabel.Location = new Point(32, 25);
+            SeleFam_TypeLabel.Name = "paramSelectLabel";
+            SeleFam_TypeLabel.Size = new Size(233, 13);
+            SeleFam_TypeLabel.TabIndex = 0;
+            //Form 1 label
+            SeleFam_TypeLabel.Text = "Choose the parameter you want to be Changed:";
+
+
+            //combobox for Selection1st
+            SeleFam_TypeCombo.FormattingEnabled = true;
+            SeleFam_TypeCombo.Location = new Point(35, 57);
+            SeleFam_TypeCombo.Name = "paramSelectCombo";
+            SeleFam_TypeCombo.Size = new Size(533, 21);
+            SeleFam_TypeCombo.TabIndex = 1;
+
+            // Only the keys are listed, so a duplicate name cannot appear twice.
+            foreach (string param in parameterDict.Keys)
+            {
+                SeleFam_TypeCombo.Items.Add(param);
+            }
+
+            //Sorting the parameters in Alphabetical order
+            SeleFam_TypeCombo.Sorted = true;
+
+
+            SeleFam_TypeButton.Location = new Point(407, 99);
+            SeleFam_TypeButton.Name = "paramSelectButton";
+            SeleFam_TypeButton.Size = new Size(161, 41);
+            SeleFam_TypeButton.TabIndex = 2;
+            SeleFam_TypeButton.Text = "Continue";
+            SeleFam_TypeButton.UseVisualStyleBackColor = true;
+            SeleFam_TypeButton.Click += (sender, e) => { Start_Click(sender, e); };
+            // Pressing Enter raises the button's Click, so it also counts as confirmation.
+            SeleFam_Type.AcceptButton = SeleFam_TypeButton;
+
+
+            // The positions and sizes in this method are laid out for a 6×13 base font;
+            // AutoScaleMode.Font rescales them when the system font differs.
+            SeleFam_Type.AutoScaleDimensions = new SizeF(6F, 13F);
+            SeleFam_Type.AutoScaleMode = AutoScaleMode.Font;
+            SeleFam_Type.ClientSize = new Size(602, 167);
+            SeleFam_Type.Controls.Add(SeleFam_TypeButton);
+            SeleFam_Type.Controls.Add(SeleFam_TypeCombo);
+            SeleFam_Type.Controls.Add(SeleFam_TypeLabel);
+            SeleFam_Type.Icon = BraviTix.Properties.Resources.logo;
+            SeleFam_Type.Name = "Form1stSelection";
+            SeleFam_Type.Text = "Parameter Change";
+
+            #endregion
+
+            #region Button Mouse Enter & Mouse Leave
+
+            SeleFam_TypeButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, SeleFam_TypeButton);
+            SeleFam_TypeButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, SeleFam_TypeButton);
+
+            #endregion
+
+
+            SeleFam_Type.ResumeLayout(false);
+            SeleFam_Type.PerformLayout();
+            SeleFam_Type.ShowDialog();
+
+            // The controls are still readable after ShowDialog returns because closing a modal
+            // form does not dispose it. The combo box text is editable, so this may be empty or
+            // not a key of parameterDict, and it is returned even when the dialog was cancelled.
+            selectedParameter = SeleFam_TypeCombo.Text;
+
+            return !Globals.isCancelled;
+        }
+
+        /// <summary>
+        /// Same flow as ParameterSelection for family instances: the user types one value and
+        /// multi-selects names. The return value is true only if Finish or Enter closed the dialog.
+        /// </summary>
+        public static bool InstanceSelection(Dictionary<string, ArrayList> instanceDict, out ArrayList selectedTypes,
+            out string InputValue)
+        {
+            Globals.isCancelled = true;
+            Form AddValueTextbox = new Form();
+
+            #region Form setup
+
+            #region Form 2 Components
+
+            //form2 components
+            Button markButton = new Button();
+            Label newValInput = new Label();
+            Label parameterLabel = new Label();
+
+            TextBox newValueBox = new TextBox();
+
+            // 
+            // instTextValueLabel
+            // 
+            newValInput.AutoSize = true;
+            newValInput.Location = new Point(33, 26);
+            newValInput.Name = "instTextValueLabel";
+            newValInput.Size = new Size(208, 13);
+            newValInput.TabIndex = 3;
+            newValInput.Text = "Enter the new value for the parameter:";
+            // 
+            // instTextValueBox
+            // 
+            newValueBox.Location = new Point(36, 59);
+            newValueBox.Name = "instTextValueBox";
+            newValueBox.Size = new Size(533, 20);
+            newValueBox.TabIndex = 6;
+            // 
+            // instTextParamsLabel
+            // 
+            parameterLabel.AutoSize = true;
+            parameterLabel.Location = new Point(33, 109);
+            parameterLabel.Name = "instTextParamsLabel";
+            parameterLabel.Size = new Size(246, 13);
+            parameterLabel.TabIndex = 7;
+            parameterLabel.Text = "Select the family instances you want updated:";
+            ListBox agreeToValuesCombo = new ListBox();
+            agreeToValuesCombo.FormattingEnabled = true;
+            agreeToValuesCombo.Location = new Point(36, 153);
+            agreeToValuesCombo.Name = "instTextParamsCombo";
+            agreeToValuesCombo.Size = new Size(533, 316);
+            agreeToValuesCombo.TabIndex = 8;
+
+            // MultiExtended lets Shift and Ctrl extend the selection.
+            agreeToValuesCombo.SelectionMode = SelectionMode.MultiExtended;
+            foreach (string instance in instanceDict.Keys)
+            {
+                agreeToValuesCombo.Items.Add(instance);
+            }
+
+            //Sorting the parameters in Alphabetical order
+            agreeToValuesCombo.Sorted = true;
+
+            // 
+            // instTextButton
+            // 
+            markButton.Location = new Point(408, 504);
+            markButton.Name = "instTextButton";
+            markButton.Size = new Size(161, 41);
+            markButton.TabIndex = 5;
+            markButton.Text = "Finish";
+            markButton.UseVisualStyleBackColor = true;
+            markButton.Click += (sender, e) => { Start_Click(sender, e); };
+            AddValueTextbox.AcceptButton = markButton;
+
+            #endregion
+
+            #region Setup Form 2
+
+            AddValueTextbox.AutoScaleDimensions = new SizeF(6F, 13F);
+            AddValueTextbox.AutoScaleMode = AutoScaleMode.Font;
+            AddValueTextbox.ClientSize = new Size(602, 581);
+            AddValueTextbox.Controls.Add(agreeToValuesCombo);
+            AddValueTextbox.Controls.Add(parameterLabel);
+            AddValueTextbox.Controls.Add(newValueBox);
+            AddValueTextbox.Controls.Add(markButton);
+            AddValueTextbox.Controls.Add(newValInput);
+            AddValueTextbox.Icon = BraviTix.Properties.Resources.logo;
+            AddValueTextbox.Name = "Form2ndInstanceString";
+            AddValueTextbox.Text = "Parameter Change";
+
+            #endregion
+
+            #endregion
+
+            #region Button Mouse Enter & Mouse Leave
+
+            markButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, markButton);
+            markButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, markButton);
+
+            #endregion
+
+
+            AddValueTextbox.ResumeLayout(false);
+            AddValueTextbox.PerformLayout();
+            AddValueTextbox.ShowDialog();
+
+            //Form 2 output
+
+            selectedTypes = new ArrayList();
+            // These are the selected key strings, not the dictionary's values. The list is empty
+            // when nothing is selected and is filled even on cancel.
+            selectedTypes.AddRange(agreeToValuesCombo.SelectedItems.Cast<string>().ToArray());
+            // This is the raw text with no trimming or validation, and it may be empty.
+            InputValue = newValueBox.Text;
+
+            return !Globals.isCancelled;
+        }
+
+        /// <summary>
+        /// Identical to InstanceSelection except for the label, listing family type names instead
+        /// of instances.
+        /// </summary>
+        public static bool typeSelection(Dictionary<string, ArrayList> typeDict, out ArrayList selectedTypes,
+            out string InputValue)
+        {
+            Globals.isCancelled = true;
+            Form AddValueTextbox = new Form();
+
+            #region Form setup
+
+            #region Form 2 Components
+
+            //form2 components
+            Button markButton = new Button();
+            Label newValInput = new Label();
+            Label parameterLabel = new Label();
+
+            TextBox newValueBox = new TextBox();
+
+            // 
+            // instTextValueLabel
+            // 
+            newValInput.AutoSize = true;
+            newValInput.Location = new Point(33, 26);
+            newValInput.Name = "instTextValueLabel";
+            newValInput.Size = new Size(208, 13);
+            newValInput.TabIndex = 3;
+            newValInput.Text = "Enter the new value for the parameter:";
+            // 
+            // instTextValueBox
+            // 
+            newValueBox.Location = new Point(36, 59);
+            newValueBox.Name = "instTextValueBox";
+            newValueBox.Size = new Size(533, 20);
+            newValueBox.TabIndex = 6;
+            // 
+            // instTextParamsLabel
+            // 
+            parameterLabel.AutoSize = true;
+            parameterLabel.Location = new Point(33, 109);
+            parameterLabel.Name = "instTextParamsLabel";
+            parameterLabel.Size = new Size(246, 13);
+            parameterLabel.TabIndex = 7;
+            parameterLabel.Text = "Select the family types you want updated:";
+            ListBox agreeToValuesCombo = new ListBox();
+            agreeToValuesCombo.FormattingEnabled = true;
+            agreeToValuesCombo.Location = new Point(36, 153);
+            agreeToValuesCombo.Name = "instTextParamsCombo";
+            agreeToValuesCombo.Size = new Size(533, 316);
+            agreeToValuesCombo.TabIndex = 8;
+
+            agreeToValuesCombo.SelectionMode = SelectionMode.MultiExtended;
+            foreach (string instance in typeDict.Keys)
+            {
+                agreeToValuesCombo.Items.Add(instance);
+            }
+
+            //Sorting the parameters in Alphabetical order
+            agreeToValuesCombo.Sorted = true;
+
+            // 
+            // instTextButton
+            // 
+            markButton.Location = new Point(408, 504);
+            markButton.Name = "instTextButton";
+            markButton.Size = new Size(161, 41);
+            markButton.TabIndex = 5;
+            markButton.Text = "Finish";
+            markButton.UseVisualStyleBackColor = true;
+            markButton.Click += (sender, e) => { Start_Click(sender, e); };
+            AddValueTextbox.AcceptButton = markButton;
+
+            #endregion
+
+            #region Setup Form 2
+
+            AddValueTextbox.AutoScaleDimensions = new SizeF(6F, 13F);
+            AddValueTextbox.AutoScaleMode = AutoScaleMode.Font;
+            AddValueTextbox.ClientSize = new Size(602, 581);
+            AddValueTextbox.Controls.Add(agreeToValuesCombo);
+            AddValueTextbox.Controls.Add(parameterLabel);
+            AddValueTextbox.Controls.Add(newValueBox);
+            AddValueTextbox.Controls.Add(markButton);
+            AddValueTextbox.Controls.Add(newValInput);
+            AddValueTextbox.Icon = BraviTix.Properties.Resources.logo;
+            AddValueTextbox.Name = "Form2ndInstanceString";
+            AddValueTextbox.Text = "Parameter Change";
+
+            #endregion
+
+            #endregion
+
+            #region Button Mouse Enter & Mouse Leave
+
+            markButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, markButton);
+            markButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, markButton);
+
+            #endregion
+
+            AddValueTextbox.ResumeLayout(false);
+            AddValueTextbox.PerformLayout();
+            AddValueTextbox.ShowDialog();
+
+            //Form 2 output
+
+            selectedTypes = new ArrayList();
+            // Holds the selected type names, empty if none are selected, and is filled whether or
+            // not the user confirmed.
+            selectedTypes.AddRange(agreeToValuesCombo.SelectedItems.Cast<string>().ToArray());
+            InputValue = newValueBox.Text;
+
+            return !Globals.isCancelled;
+        }
+
+        #endregion
+
+        #region Form Buttons Animation
+
+        //Buttons Enter and Exit Animation
+        private static void Start_Click(object sender, EventArgs e)
+        {
+            // The sender must be a control whose direct parent is the dialog form. If the button
+            // were placed inside a panel, the cast below would give null.
+            var s = sender as Control;
+            var r = s.Parent as Form;
+            r.DialogResult = DialogResult.OK;
+            // This is the only place the flag becomes false, which is how the calling method tells
+            // a confirm from a close.
+            Globals.isCancelled = false;
+            r.Close();
+        }
+
+        /// <summary>
+        /// The button is passed through a lambda so each handler changes its own button.
+        /// </summary>
+        private static void OnMouseEnterButton(object sender, EventArgs e, Button button)
+        {
+            button.BackColor = Color.RoyalBlue;
+            button.ForeColor = Color.White;
+            button.FlatAppearance.BorderColor = Color.Green;
+        }
+
+        private static void OnMouseExitButton(object sender, EventArgs e, Button button)
+        {
+            button.BackColor = Color.SkyBlue;
+            button.ForeColor = Color.Black;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// This holds the result of whichever dialog closed last. Each dialog method resets it to
+        /// true before showing its form.
+        /// </summary>
+        public static class Globals
+        {
+            public static bool isCancelled { get; set; }
+        }
+    }
+}
