@@ -94,9 +94,14 @@ namespace UI.Tests
             Assert.Equal(Sorted, listed);
         }
 
-        [Fact]
-        public void InstanceSelection_FinishReturnsTheTypedValueAndTheSelectedNames()
+        delegate bool SecondDialog(Dictionary<string, ArrayList> dict, out ArrayList selectedTypes, out string InputValue);
+
+        [Theory]
+        [InlineData(nameof(UIForms.InstanceSelection))]
+        [InlineData(nameof(UIForms.typeSelection))]
+        public void FinishReturnsTheTypedValueAndTheSelectedNames(string dialogName)
         {
+            var dialog = (SecondDialog)Delegate.CreateDelegate(typeof(SecondDialog), typeof(UIForms), dialogName);
             string[] listed = null;
             ArrayList selected = null;
             string value = null;
@@ -104,29 +109,11 @@ namespace UI.Tests
             {
                 listed = Fill(form, "3000", "Width", "Comments");
                 Find<Button>(form, "instTextButton").PerformClick();
-            }, () => UIForms.InstanceSelection(Names, out selected, out value));
+            }, () => dialog(Names, out selected, out value));
 
             Assert.True(confirmed);
             Assert.Equal("3000", value);
             Assert.Equal(new[] { "Comments", "Width" }, selected.Cast<string>());
-            Assert.Equal(Sorted, listed);
-        }
-
-        [Fact]
-        public void TypeSelection_FinishReturnsTheTypedValueAndTheSelectedNames()
-        {
-            string[] listed = null;
-            ArrayList selected = null;
-            string value = null;
-            bool confirmed = Open(Second, form =>
-            {
-                listed = Fill(form, "Steel", "Height");
-                Find<Button>(form, "instTextButton").PerformClick();
-            }, () => UIForms.typeSelection(Names, out selected, out value));
-
-            Assert.True(confirmed);
-            Assert.Equal("Steel", value);
-            Assert.Equal(new[] { "Height" }, selected.Cast<string>());
             Assert.Equal(Sorted, listed);
         }
 
