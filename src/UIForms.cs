@@ -100,6 +100,7 @@ namespace UI
             // form does not dispose it. The combo box text is editable, so this may be empty or
             // not a key of parameterDict, and it is returned even when the dialog was cancelled.
             selectedParameter = SeleFam_TypeCombo.Text;
+            SeleFam_Type.Dispose();
 
             return !Globals.isCancelled;
         }
@@ -219,6 +220,7 @@ namespace UI
             selectedTypes.AddRange(agreeToValuesCombo.SelectedItems.Cast<string>().ToArray());
             // This is the raw text with no trimming or validation, and it may be empty.
             InputValue = newValueBox.Text;
+            AddValueTextbox.Dispose();
 
             return !Globals.isCancelled;
         }
@@ -335,6 +337,7 @@ namespace UI
             // not the user confirmed.
             selectedTypes.AddRange(agreeToValuesCombo.SelectedItems.Cast<string>().ToArray());
             InputValue = newValueBox.Text;
+            AddValueTextbox.Dispose();
 
             return !Globals.isCancelled;
         }
