@@ -22,85 +22,85 @@ namespace UI
             // button, or any way other than the button below, makes this method return false; only
             // Start_Click clears it. Because it is static, these dialogs must run one at a time.
             Globals.isCancelled = true;
-            Form SeleFam_Type = new Form();
+            Form parameterForm = new Form();
 
             #region Form setup
 
-            Label SeleFam_TypeLabel = new Label();
+            Label parameterLabel = new Label();
 
 
-            ComboBox SeleFam_TypeCombo = new ComboBox();
+            ComboBox parameterCombo = new ComboBox();
 
-            Button SeleFam_TypeButton = new Button();
+            Button continueButton = new Button();
 
-            SeleFam_TypeLabel.AutoSize = true;
-            SeleFam_TypeLabel.Location = new Point(32, 25);
-            SeleFam_TypeLabel.Name = "paramSelectLabel";
-            SeleFam_TypeLabel.Size = new Size(233, 13);
-            SeleFam_TypeLabel.TabIndex = 0;
+            parameterLabel.AutoSize = true;
+            parameterLabel.Location = new Point(32, 25);
+            parameterLabel.Name = "paramSelectLabel";
+            parameterLabel.Size = new Size(233, 13);
+            parameterLabel.TabIndex = 0;
             //Form 1 label
-            SeleFam_TypeLabel.Text = "Choose the parameter you want to be Changed:";
+            parameterLabel.Text = "Choose the parameter you want to be Changed:";
 
 
             //combobox for Selection1st
-            SeleFam_TypeCombo.FormattingEnabled = true;
-            SeleFam_TypeCombo.Location = new Point(35, 57);
-            SeleFam_TypeCombo.Name = "paramSelectCombo";
-            SeleFam_TypeCombo.Size = new Size(533, 21);
-            SeleFam_TypeCombo.TabIndex = 1;
+            parameterCombo.FormattingEnabled = true;
+            parameterCombo.Location = new Point(35, 57);
+            parameterCombo.Name = "paramSelectCombo";
+            parameterCombo.Size = new Size(533, 21);
+            parameterCombo.TabIndex = 1;
 
             // Only the keys are listed, so a duplicate name cannot appear twice.
             foreach (string param in parameterDict.Keys)
             {
-                SeleFam_TypeCombo.Items.Add(param);
+                parameterCombo.Items.Add(param);
             }
 
             //Sorting the parameters in Alphabetical order
-            SeleFam_TypeCombo.Sorted = true;
+            parameterCombo.Sorted = true;
 
 
-            SeleFam_TypeButton.Location = new Point(407, 99);
-            SeleFam_TypeButton.Name = "paramSelectButton";
-            SeleFam_TypeButton.Size = new Size(161, 41);
-            SeleFam_TypeButton.TabIndex = 2;
-            SeleFam_TypeButton.Text = "Continue";
-            SeleFam_TypeButton.UseVisualStyleBackColor = true;
-            SeleFam_TypeButton.Click += (sender, e) => { Start_Click(sender, e); };
+            continueButton.Location = new Point(407, 99);
+            continueButton.Name = "paramSelectButton";
+            continueButton.Size = new Size(161, 41);
+            continueButton.TabIndex = 2;
+            continueButton.Text = "Continue";
+            continueButton.UseVisualStyleBackColor = true;
+            continueButton.Click += (sender, e) => { Start_Click(sender, e); };
             // Pressing Enter raises the button's Click, so it also counts as confirmation.
-            SeleFam_Type.AcceptButton = SeleFam_TypeButton;
+            parameterForm.AcceptButton = continueButton;
 
 
             // The positions and sizes in this method are laid out for a 6×13 base font;
             // AutoScaleMode.Font rescales them when the system font differs.
-            SeleFam_Type.AutoScaleDimensions = new SizeF(6F, 13F);
-            SeleFam_Type.AutoScaleMode = AutoScaleMode.Font;
-            SeleFam_Type.ClientSize = new Size(602, 167);
-            SeleFam_Type.Controls.Add(SeleFam_TypeButton);
-            SeleFam_Type.Controls.Add(SeleFam_TypeCombo);
-            SeleFam_Type.Controls.Add(SeleFam_TypeLabel);
-            SeleFam_Type.Icon = BraviTix.Properties.Resources.logo;
-            SeleFam_Type.Name = "Form1stSelection";
-            SeleFam_Type.Text = "Parameter Change";
+            parameterForm.AutoScaleDimensions = new SizeF(6F, 13F);
+            parameterForm.AutoScaleMode = AutoScaleMode.Font;
+            parameterForm.ClientSize = new Size(602, 167);
+            parameterForm.Controls.Add(continueButton);
+            parameterForm.Controls.Add(parameterCombo);
+            parameterForm.Controls.Add(parameterLabel);
+            parameterForm.Icon = BraviTix.Properties.Resources.logo;
+            parameterForm.Name = "Form1stSelection";
+            parameterForm.Text = "Parameter Change";
 
             #endregion
 
             #region Button Mouse Enter & Mouse Leave
 
-            SeleFam_TypeButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, SeleFam_TypeButton);
-            SeleFam_TypeButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, SeleFam_TypeButton);
+            continueButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, continueButton);
+            continueButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, continueButton);
 
             #endregion
 
 
-            SeleFam_Type.ResumeLayout(false);
-            SeleFam_Type.PerformLayout();
-            SeleFam_Type.ShowDialog();
+            parameterForm.ResumeLayout(false);
+            parameterForm.PerformLayout();
+            parameterForm.ShowDialog();
 
             // The controls are still readable after ShowDialog returns because closing a modal
             // form does not dispose it. The combo box text is editable, so this may be empty or
             // not a key of parameterDict, and it is returned even when the dialog was cancelled.
-            selectedParameter = SeleFam_TypeCombo.Text;
-            SeleFam_Type.Dispose();
+            selectedParameter = parameterCombo.Text;
+            parameterForm.Dispose();
 
             return !Globals.isCancelled;
         }
