@@ -113,28 +113,28 @@ namespace UI
             out string InputValue)
         {
             Globals.isCancelled = true;
-            Form AddValueTextbox = new Form();
+            Form addValueForm = new Form();
 
             #region Form setup
 
             #region Form 2 Components
 
             //form2 components
-            Button markButton = new Button();
-            Label newValInput = new Label();
-            Label parameterLabel = new Label();
+            Button finishButton = new Button();
+            Label newValueLabel = new Label();
+            Label namesLabel = new Label();
 
             TextBox newValueBox = new TextBox();
 
             // 
             // instTextValueLabel
             // 
-            newValInput.AutoSize = true;
-            newValInput.Location = new Point(33, 26);
-            newValInput.Name = "instTextValueLabel";
-            newValInput.Size = new Size(208, 13);
-            newValInput.TabIndex = 3;
-            newValInput.Text = "Enter the new value for the parameter:";
+            newValueLabel.AutoSize = true;
+            newValueLabel.Location = new Point(33, 26);
+            newValueLabel.Name = "instTextValueLabel";
+            newValueLabel.Size = new Size(208, 13);
+            newValueLabel.TabIndex = 3;
+            newValueLabel.Text = "Enter the new value for the parameter:";
             // 
             // instTextValueBox
             // 
@@ -145,56 +145,56 @@ namespace UI
             // 
             // instTextParamsLabel
             // 
-            parameterLabel.AutoSize = true;
-            parameterLabel.Location = new Point(33, 109);
-            parameterLabel.Name = "instTextParamsLabel";
-            parameterLabel.Size = new Size(246, 13);
-            parameterLabel.TabIndex = 7;
-            parameterLabel.Text = "Select the family instances you want updated:";
-            ListBox agreeToValuesCombo = new ListBox();
-            agreeToValuesCombo.FormattingEnabled = true;
-            agreeToValuesCombo.Location = new Point(36, 153);
-            agreeToValuesCombo.Name = "instTextParamsCombo";
-            agreeToValuesCombo.Size = new Size(533, 316);
-            agreeToValuesCombo.TabIndex = 8;
+            namesLabel.AutoSize = true;
+            namesLabel.Location = new Point(33, 109);
+            namesLabel.Name = "instTextParamsLabel";
+            namesLabel.Size = new Size(246, 13);
+            namesLabel.TabIndex = 7;
+            namesLabel.Text = "Select the family instances you want updated:";
+            ListBox namesListBox = new ListBox();
+            namesListBox.FormattingEnabled = true;
+            namesListBox.Location = new Point(36, 153);
+            namesListBox.Name = "instTextParamsCombo";
+            namesListBox.Size = new Size(533, 316);
+            namesListBox.TabIndex = 8;
 
             // MultiExtended lets Shift and Ctrl extend the selection.
-            agreeToValuesCombo.SelectionMode = SelectionMode.MultiExtended;
+            namesListBox.SelectionMode = SelectionMode.MultiExtended;
             foreach (string instance in instanceDict.Keys)
             {
-                agreeToValuesCombo.Items.Add(instance);
+                namesListBox.Items.Add(instance);
             }
 
             //Sorting the parameters in Alphabetical order
-            agreeToValuesCombo.Sorted = true;
+            namesListBox.Sorted = true;
 
             // 
             // instTextButton
             // 
-            markButton.Location = new Point(408, 504);
-            markButton.Name = "instTextButton";
-            markButton.Size = new Size(161, 41);
-            markButton.TabIndex = 5;
-            markButton.Text = "Finish";
-            markButton.UseVisualStyleBackColor = true;
-            markButton.Click += (sender, e) => { Start_Click(sender, e); };
-            AddValueTextbox.AcceptButton = markButton;
+            finishButton.Location = new Point(408, 504);
+            finishButton.Name = "instTextButton";
+            finishButton.Size = new Size(161, 41);
+            finishButton.TabIndex = 5;
+            finishButton.Text = "Finish";
+            finishButton.UseVisualStyleBackColor = true;
+            finishButton.Click += (sender, e) => { Start_Click(sender, e); };
+            addValueForm.AcceptButton = finishButton;
 
             #endregion
 
             #region Setup Form 2
 
-            AddValueTextbox.AutoScaleDimensions = new SizeF(6F, 13F);
-            AddValueTextbox.AutoScaleMode = AutoScaleMode.Font;
-            AddValueTextbox.ClientSize = new Size(602, 581);
-            AddValueTextbox.Controls.Add(agreeToValuesCombo);
-            AddValueTextbox.Controls.Add(parameterLabel);
-            AddValueTextbox.Controls.Add(newValueBox);
-            AddValueTextbox.Controls.Add(markButton);
-            AddValueTextbox.Controls.Add(newValInput);
-            AddValueTextbox.Icon = BraviTix.Properties.Resources.logo;
-            AddValueTextbox.Name = "Form2ndInstanceString";
-            AddValueTextbox.Text = "Parameter Change";
+            addValueForm.AutoScaleDimensions = new SizeF(6F, 13F);
+            addValueForm.AutoScaleMode = AutoScaleMode.Font;
+            addValueForm.ClientSize = new Size(602, 581);
+            addValueForm.Controls.Add(namesListBox);
+            addValueForm.Controls.Add(namesLabel);
+            addValueForm.Controls.Add(newValueBox);
+            addValueForm.Controls.Add(finishButton);
+            addValueForm.Controls.Add(newValueLabel);
+            addValueForm.Icon = BraviTix.Properties.Resources.logo;
+            addValueForm.Name = "Form2ndInstanceString";
+            addValueForm.Text = "Parameter Change";
 
             #endregion
 
@@ -202,25 +202,25 @@ namespace UI
 
             #region Button Mouse Enter & Mouse Leave
 
-            markButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, markButton);
-            markButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, markButton);
+            finishButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, finishButton);
+            finishButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, finishButton);
 
             #endregion
 
 
-            AddValueTextbox.ResumeLayout(false);
-            AddValueTextbox.PerformLayout();
-            AddValueTextbox.ShowDialog();
+            addValueForm.ResumeLayout(false);
+            addValueForm.PerformLayout();
+            addValueForm.ShowDialog();
 
             //Form 2 output
 
             selectedTypes = new ArrayList();
             // These are the selected key strings, not the dictionary's values. The list is empty
             // when nothing is selected and is filled even on cancel.
-            selectedTypes.AddRange(agreeToValuesCombo.SelectedItems.Cast<string>().ToArray());
+            selectedTypes.AddRange(namesListBox.SelectedItems.Cast<string>().ToArray());
             // This is the raw text with no trimming or validation, and it may be empty.
             InputValue = newValueBox.Text;
-            AddValueTextbox.Dispose();
+            addValueForm.Dispose();
 
             return !Globals.isCancelled;
         }
@@ -233,28 +233,28 @@ namespace UI
             out string InputValue)
         {
             Globals.isCancelled = true;
-            Form AddValueTextbox = new Form();
+            Form addValueForm = new Form();
 
             #region Form setup
 
             #region Form 2 Components
 
             //form2 components
-            Button markButton = new Button();
-            Label newValInput = new Label();
-            Label parameterLabel = new Label();
+            Button finishButton = new Button();
+            Label newValueLabel = new Label();
+            Label namesLabel = new Label();
 
             TextBox newValueBox = new TextBox();
 
             // 
             // instTextValueLabel
             // 
-            newValInput.AutoSize = true;
-            newValInput.Location = new Point(33, 26);
-            newValInput.Name = "instTextValueLabel";
-            newValInput.Size = new Size(208, 13);
-            newValInput.TabIndex = 3;
-            newValInput.Text = "Enter the new value for the parameter:";
+            newValueLabel.AutoSize = true;
+            newValueLabel.Location = new Point(33, 26);
+            newValueLabel.Name = "instTextValueLabel";
+            newValueLabel.Size = new Size(208, 13);
+            newValueLabel.TabIndex = 3;
+            newValueLabel.Text = "Enter the new value for the parameter:";
             // 
             // instTextValueBox
             // 
@@ -265,55 +265,55 @@ namespace UI
             // 
             // instTextParamsLabel
             // 
-            parameterLabel.AutoSize = true;
-            parameterLabel.Location = new Point(33, 109);
-            parameterLabel.Name = "instTextParamsLabel";
-            parameterLabel.Size = new Size(246, 13);
-            parameterLabel.TabIndex = 7;
-            parameterLabel.Text = "Select the family types you want updated:";
-            ListBox agreeToValuesCombo = new ListBox();
-            agreeToValuesCombo.FormattingEnabled = true;
-            agreeToValuesCombo.Location = new Point(36, 153);
-            agreeToValuesCombo.Name = "instTextParamsCombo";
-            agreeToValuesCombo.Size = new Size(533, 316);
-            agreeToValuesCombo.TabIndex = 8;
+            namesLabel.AutoSize = true;
+            namesLabel.Location = new Point(33, 109);
+            namesLabel.Name = "instTextParamsLabel";
+            namesLabel.Size = new Size(246, 13);
+            namesLabel.TabIndex = 7;
+            namesLabel.Text = "Select the family types you want updated:";
+            ListBox namesListBox = new ListBox();
+            namesListBox.FormattingEnabled = true;
+            namesListBox.Location = new Point(36, 153);
+            namesListBox.Name = "instTextParamsCombo";
+            namesListBox.Size = new Size(533, 316);
+            namesListBox.TabIndex = 8;
 
-            agreeToValuesCombo.SelectionMode = SelectionMode.MultiExtended;
+            namesListBox.SelectionMode = SelectionMode.MultiExtended;
             foreach (string instance in typeDict.Keys)
             {
-                agreeToValuesCombo.Items.Add(instance);
+                namesListBox.Items.Add(instance);
             }
 
             //Sorting the parameters in Alphabetical order
-            agreeToValuesCombo.Sorted = true;
+            namesListBox.Sorted = true;
 
             // 
             // instTextButton
             // 
-            markButton.Location = new Point(408, 504);
-            markButton.Name = "instTextButton";
-            markButton.Size = new Size(161, 41);
-            markButton.TabIndex = 5;
-            markButton.Text = "Finish";
-            markButton.UseVisualStyleBackColor = true;
-            markButton.Click += (sender, e) => { Start_Click(sender, e); };
-            AddValueTextbox.AcceptButton = markButton;
+            finishButton.Location = new Point(408, 504);
+            finishButton.Name = "instTextButton";
+            finishButton.Size = new Size(161, 41);
+            finishButton.TabIndex = 5;
+            finishButton.Text = "Finish";
+            finishButton.UseVisualStyleBackColor = true;
+            finishButton.Click += (sender, e) => { Start_Click(sender, e); };
+            addValueForm.AcceptButton = finishButton;
 
             #endregion
 
             #region Setup Form 2
 
-            AddValueTextbox.AutoScaleDimensions = new SizeF(6F, 13F);
-            AddValueTextbox.AutoScaleMode = AutoScaleMode.Font;
-            AddValueTextbox.ClientSize = new Size(602, 581);
-            AddValueTextbox.Controls.Add(agreeToValuesCombo);
-            AddValueTextbox.Controls.Add(parameterLabel);
-            AddValueTextbox.Controls.Add(newValueBox);
-            AddValueTextbox.Controls.Add(markButton);
-            AddValueTextbox.Controls.Add(newValInput);
-            AddValueTextbox.Icon = BraviTix.Properties.Resources.logo;
-            AddValueTextbox.Name = "Form2ndInstanceString";
-            AddValueTextbox.Text = "Parameter Change";
+            addValueForm.AutoScaleDimensions = new SizeF(6F, 13F);
+            addValueForm.AutoScaleMode = AutoScaleMode.Font;
+            addValueForm.ClientSize = new Size(602, 581);
+            addValueForm.Controls.Add(namesListBox);
+            addValueForm.Controls.Add(namesLabel);
+            addValueForm.Controls.Add(newValueBox);
+            addValueForm.Controls.Add(finishButton);
+            addValueForm.Controls.Add(newValueLabel);
+            addValueForm.Icon = BraviTix.Properties.Resources.logo;
+            addValueForm.Name = "Form2ndInstanceString";
+            addValueForm.Text = "Parameter Change";
 
             #endregion
 
@@ -321,23 +321,23 @@ namespace UI
 
             #region Button Mouse Enter & Mouse Leave
 
-            markButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, markButton);
-            markButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, markButton);
+            finishButton.MouseEnter += (sender, e) => OnMouseEnterButton(sender, e, finishButton);
+            finishButton.MouseLeave += (sender, e) => OnMouseExitButton(sender, e, finishButton);
 
             #endregion
 
-            AddValueTextbox.ResumeLayout(false);
-            AddValueTextbox.PerformLayout();
-            AddValueTextbox.ShowDialog();
+            addValueForm.ResumeLayout(false);
+            addValueForm.PerformLayout();
+            addValueForm.ShowDialog();
 
             //Form 2 output
 
             selectedTypes = new ArrayList();
             // Holds the selected type names, empty if none are selected, and is filled whether or
             // not the user confirmed.
-            selectedTypes.AddRange(agreeToValuesCombo.SelectedItems.Cast<string>().ToArray());
+            selectedTypes.AddRange(namesListBox.SelectedItems.Cast<string>().ToArray());
             InputValue = newValueBox.Text;
-            AddValueTextbox.Dispose();
+            addValueForm.Dispose();
 
             return !Globals.isCancelled;
         }
