@@ -351,13 +351,12 @@ namespace UI
         {
             // The sender must be a control whose direct parent is the dialog form. If the button
             // were placed inside a panel, the cast below would give null.
-            var s = sender as Control;
-            var r = s.Parent as Form;
-            r.DialogResult = DialogResult.OK;
+            var form = (sender as Control).Parent as Form;
+            form.DialogResult = DialogResult.OK;
             // This is the only place the flag becomes false, which is how the calling method tells
             // a confirm from a close.
             Globals.isCancelled = false;
-            r.Close();
+            form.Close();
         }
 
         /// <summary>
